@@ -1,0 +1,5 @@
+public class CInvitableFriend
+{
+	public string Name { get; set; }
+	public string InviteToken { get; set; }
+}
