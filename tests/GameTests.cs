@@ -125,12 +125,17 @@ public class GameTests : IDisposable
 	}
 
 	[Fact]
-	public void InviteBankGivesNoMoreThanFifty()
+	public void InviteBankGivesNoMoreThanFiftyAndTheListShrinks()
 	{
 		Friends("A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L");
-		CPlayer player = Run("FriendsScreen", "SelectAllButton OnClick", "InviteButton OnClick")._GameLogic._Player;
-		Assert.Equal(50, player._Coins);
-		Assert.Equal(0, player._InviteBank);
+		CScene scene = Run("FriendsScreen");
+		CScrollview scrollview = ((CFriendsScreen)scene._GameLogic._CurrentScreen)._Scrollview;
+		Assert.Equal(1200f - 560f, scrollview._MaxScroll);
+		scene.Deliver("SelectAllButton OnClick");
+		scene.Deliver("InviteButton OnClick");
+		Assert.Equal(50, scene._GameLogic._Player._Coins);
+		Assert.Equal(0, scene._GameLogic._Player._InviteBank);
+		Assert.Equal(0f, scrollview._MaxScroll);
 	}
 
 	[Fact]
