@@ -194,7 +194,7 @@ namespace UnityEngine
 		public void SetSiblingIndex(int index)
 		{
 			parent.children.Remove(this);
-			parent.children.Insert(Math.Min(index, parent.children.Count), this);
+			parent.children.Insert(index, this);
 		}
 	}
 
