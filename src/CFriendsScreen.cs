@@ -123,7 +123,10 @@ public class CFriendsScreen : CBaseScreen, IContextScreen
 		{
 			foreach (CFriendItemGUI friend in _FriendsList)
 			{
-				friend._CheckBox.SetChecked(true, true);
+				if (friend.gameObject.activeSelf)
+				{
+					friend._CheckBox.SetChecked(true, true);
+				}
 			}
 			_SelectAllButton._Label.text = "SELECT NONE";
 			EnableInviteButton(true);
@@ -174,9 +177,9 @@ public class CFriendsScreen : CBaseScreen, IContextScreen
 				}
 			}
 			Layout();
+			_GameLogic._PlayGameService.UnlockAchievement(CPlayGameService.Achievements.IconicEvangelist);
 		}
 		_GameLogic._Facebook.InviteFriendsEvent -= OnInviteFriends;
-		_GameLogic._PlayGameService.UnlockAchievement(CPlayGameService.Achievements.IconicEvangelist);
 	}
 	
 	public override void OnBack ()

@@ -187,6 +187,7 @@ public class CPlayGameService : MonoBehaviour
 		}
 		else
 		{
+			AuthenticationResult -= OnAuthenticationShowAchievements;
 			AuthenticationResult += OnAuthenticationShowAchievements;
 			Authenticate();
 		}

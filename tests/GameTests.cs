@@ -122,6 +122,9 @@ public class GameTests : IDisposable
 		string shown = scene.Show();
 		Assert.StartsWith("== FriendsScreen, coins: 10\nFriend1 [ ] Ben\nFriend3 [ ] Maya\nFriend4 [ ] Zoe\nInvite disabled", shown);
 		Assert.True(Reported("IconicEvangelist"));
+		scene.Deliver("SelectAllButton OnClick");
+		scene.Deliver("InviteButton OnClick");
+		Assert.Equal(25, scene._GameLogic._Player._InviteBank);
 	}
 
 	[Fact]
